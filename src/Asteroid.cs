@@ -54,6 +54,7 @@ public class Asteroid : MonoBehaviour {
 		}
 		if(Moon.MoonController == -1){
 			releaseGravity = ReleaseGravity;
+			ReleaseGravity = false;
 		}
 		float dist = (Moon.transform.position-transform.position).magnitude;
 		bool near = dist<4.0f; 

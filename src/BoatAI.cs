@@ -29,7 +29,7 @@ public class BoatAI : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(statemachine.CurrentState is SplashScreen || BoatControl.BoatController != -1) return;
+		if(statemachine.CurrentState is SplashScreen || BoatControl.BoatController != -1 || moon == null) return;
 
 		delay -= Time.deltaTime;
 		if(delay < 0.0f){
