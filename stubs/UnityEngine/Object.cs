@@ -168,12 +168,10 @@ namespace UnityEngine {
 		internal float until;
 		internal bool fixedStep;
 	}
-	public class YieldInstruction {
-	}
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForFixedUpdate : YieldInstruction {
+	public sealed class WaitForFixedUpdate {
 	}
 }
