@@ -99,18 +99,18 @@ namespace UnityEngine {
 				b.force = Vector2.zero;
 			}
 			Collider2D[] all = Object.FindObjectsOfType<Collider2D>();
-			foreach(Collider2D c in all) {
-				Rigidbody2D body = c.GetComponent<Rigidbody2D>();
-				if(body == null || body.isKinematic || c.isTrigger) continue;
-				foreach(Collider2D wall in all) {
-					if(!wall.isTrigger && wall.GetComponent<Rigidbody2D>() == null) c.PushOut(wall, body);
+			Rigidbody2D[] bodies = all.Select(c => c.GetComponent<Rigidbody2D>()).ToArray();
+			for(int i = 0; i < all.Length; i++) {
+				if(bodies[i] == null || bodies[i].isKinematic || all[i].isTrigger) continue;
+				for(int j = 0; j < all.Length; j++) {
+					if(!all[j].isTrigger && bodies[j] == null) all[i].PushOut(all[j], bodies[i]);
 				}
 			}
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for(int i = 0; i < all.Length; i++) {
 				for(int j = i + 1; j < all.Length; j++) {
 					Collider2D a = all[i], b = all[j];
-					Rigidbody2D ra = a.GetComponent<Rigidbody2D>(), rb = b.GetComponent<Rigidbody2D>();
+					Rigidbody2D ra = bodies[i], rb = bodies[j];
 					if(ra == null && rb == null || a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
 					now.Add((a, b));
 					bool fresh = !touching.Contains((a, b));
