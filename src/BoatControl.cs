@@ -213,7 +213,7 @@ public class BoatControl : MonoBehaviour {
 			Vector3 pos = (harpoonPoint.transform.position);
 			Vector3 dir = (target-pos).normalized;
 			Vector3 vel = dir*HarpoonFirePower;
-			GameObject go = Instantiate(HarpoonPrefab, harpoonPoint.transform.position, Quaternion.Euler(0.0f, 0.0f, Vector3.Angle(Vector3.up, target))) as GameObject;
+			GameObject go = Instantiate(HarpoonPrefab, harpoonPoint.transform.position, Quaternion.Euler(0.0f, 0.0f, Mathf.Atan2(dir.y, dir.x) * 180 / Mathf.PI - 90)) as GameObject;
 			Rigidbody2D rig = go.GetComponent<Rigidbody2D>();
 			Harpoon = go.GetComponent<Harpoon>();
 			Harpoon.Anchor = harpoonPoint.gameObject;

@@ -114,10 +114,10 @@ public class MainGamePlay : GameState {
 			
 			//Scramble the array
 			var indexes = new int[pirates.Length];
-			// Shuffle in place. Integer Random.Range excludes the upper bound, so r is in 0..x-1.
+			// Shuffle in place. Integer Random.Range excludes the upper bound, so r is in 0..x.
 			for (int x = pirates.Length - 1; x > 0; --x)
 			{
-				int r = Random.Range(0, x);
+				int r = Random.Range(0, x + 1);
 				var tmp = pirates[x];
 				pirates[x] = pirates[r];
 				pirates[r] = tmp;
