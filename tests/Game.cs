@@ -33,6 +33,11 @@ public abstract class Game {
 	protected static GameObject Named(string name) { return All<Transform>().First(t => t.name == name).gameObject; }
 	protected static string Shown { get { return Engine.Show(); } }
 
+	//Puts a pirate in the water just under the boat, where the boat picks it up
+	protected static void UnderTheBoat(Pirate pirate) {
+		pirate.transform.position = Find<BoatControl>().transform.position + new Vector3(1, -0.4f, 0);
+	}
+
 	//In a round where the moon stands still, fires the pirates' harpoon at it and waits until it sticks
 	protected static Harpoon HarpoonTheMoon() {
 		Run("mouse 640 505", "click");

@@ -110,7 +110,7 @@ public class JobTests : Game {
 		Run("wait 90");
 		Assert.True(pirate.Pickupable);
 		Assert.True(Until(30, () => pirate.transform.position.y > -0.3f), "floats up");
-		pirate.transform.position = Named("Boat").transform.position + new Vector3(1, -0.4f, 0);
+		UnderTheBoat(pirate);
 		Run("wait 2");
 		Assert.True(pirate.isOnBoat());
 		Assert.Contains("Pirates Left: 7", Shown);

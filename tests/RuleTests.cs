@@ -4,10 +4,6 @@ using Xunit;
 
 //The rules the jobs rest on, related cases grouped
 public class RuleTests : Game {
-	static void UnderTheBoat(Pirate pirate) {
-		pirate.transform.position = Find<BoatControl>().transform.position + new Vector3(1, -0.4f, 0);
-	}
-
 	[Fact]
 	public void StartModes() {
 		Run("ui Players_1_Pirates", "wait 2", "ui MainMenuButton", "wait 2", "ui Players_2", "wait 2");
