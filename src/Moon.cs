@@ -99,7 +99,7 @@ public class Moon : MonoBehaviour {
 			Vector3 AimDir = new Vector3();
 			AimDir.x = Input.GetAxis("R_XAxis_" + MoonController);
 			AimDir.y = -Input.GetAxis("R_YAxis_" + MoonController);
-			//Left thumbstick - Steer the moir
+			//Left thumbstick - Steer the moon
 			Vector3 SteerDir = new Vector3();
 			SteerDir.x = Input.GetAxis("L_XAxis_" + MoonController) * moonMoveSpeed;
 			SteerDir.y = -Input.GetAxis("L_YAxis_" + MoonController) * moonMoveSpeed;

@@ -12,14 +12,14 @@ public class PlanetsCounter : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        GameObject boatObj = GameObject.FindGameObjectWithTag("Moon");
-        if (boatObj != null)
+        GameObject moonObj = GameObject.FindGameObjectWithTag("Moon");
+        if (moonObj != null)
         {
-            Moon boat = boatObj.GetComponent<Moon>();
+            Moon moon = moonObj.GetComponent<Moon>();
             Text text = GetComponent<Text>();
-            if ((boat != null) && (text != null))
+            if ((moon != null) && (text != null))
             {
-                text.text = "Planetary Freedom: " + boat.HooksLeft.ToString();
+                text.text = "Planetary Freedom: " + moon.HooksLeft.ToString();
             }
         }
     }
