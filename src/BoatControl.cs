@@ -213,12 +213,12 @@ public class BoatControl : MonoBehaviour {
 			Vector3 pos = (harpoonPoint.transform.position);
 			Vector3 dir = (target-pos).normalized;
 			Vector3 vel = dir*HarpoonFirePower;
-			GameObject go = Instantiate(HarpoonPrefab, harpoonPoint.transform.position, Quaternion.Euler(0.0f, 0.0f, Mathf.Atan2(dir.y, dir.x) * 180 / Mathf.PI - 90)) as GameObject;
+			GameObject go = Instantiate(HarpoonPrefab, harpoonPoint.transform.position, Quaternion.Euler(0.0f, 0.0f, Mathf.Atan2(dir.y, dir.x) * 180 / Mathf.PI - 90));
 			Rigidbody2D rig = go.GetComponent<Rigidbody2D>();
 			Harpoon = go.GetComponent<Harpoon>();
 			Harpoon.Anchor = harpoonPoint.gameObject;
 			if(SpawnExploPrefab != null){
-				GameObject go2 = Instantiate(SpawnExploPrefab, transform.position, Quaternion.identity) as GameObject;
+				GameObject go2 = Instantiate(SpawnExploPrefab, transform.position, Quaternion.identity);
 				go2.transform.parent = harpoonPoint.transform;
 				go2.transform.localPosition = Vector3.zero;
 			}

@@ -22,7 +22,7 @@ public class CameraAspect : MonoBehaviour {
 				Application.Quit();
 			}
 		}
-		float curAspect = (float)Screen.width / (float)Screen.height;
+		float curAspect = (float)Screen.width / Screen.height;
 		if(curAspect != lastAspect){
 			Debug.Log(lastAspect + " => " + curAspect);
 			lastAspect = curAspect;

@@ -91,7 +91,7 @@ public class MainGamePlay : GameState {
 		// The whale rises from y -4 to -1 at 0.25 units per second (about 12s), holds 3s, then
 		// sinks back.
 		var whale = Instantiate(statemachine.WhalePrefab,
-							new Vector2(2.0f, -4.0f), Quaternion.identity) as GameObject;
+							new Vector2(2.0f, -4.0f), Quaternion.identity);
 		//Spawn it off the map, fly it into the map then fly it out
 		while(whale.transform.position.y < -1f) {
 			whale.transform.Translate(0, Time.deltaTime * 0.25f, 0);

@@ -53,7 +53,7 @@ public class MoonAI : MonoBehaviour {
 			boatIsGoal = (Random.Range(0, 2) == 1);
 			delay = initialDelay;
 			if(!boatIsGoal) {
-				randomPoint = (Vector3)Random.insideUnitCircle * 6.0f;
+				randomPoint = Random.insideUnitCircle * 6.0f;
 			}
 		}
 		

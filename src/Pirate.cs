@@ -79,7 +79,7 @@ public class Pirate : MonoBehaviour {
 			if (bubble != null) {
 				Destroy (bubble);
 			}
-			bubble = Instantiate (TalkBubbles [index], transform.position, Quaternion.identity) as GameObject;
+			bubble = Instantiate (TalkBubbles [index], transform.position, Quaternion.identity);
 			bubble.transform.parent = transform;
 			bubble.transform.localPosition = Vector2.up * 0.25f;
 
