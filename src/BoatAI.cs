@@ -94,12 +94,10 @@ public class BoatAI : MonoBehaviour {
 		return (moon.transform.position-transform.position);
 	}
 	public float getMoonDist(){
-		float dist = getMoonDirection().magnitude;
-		return dist;
+		return getMoonDirection().magnitude;
 	}
 	public float getMoonAngle(){
-		float angle = Vector2.Angle(Vector2.up, getMoonDirection().normalized);
-		return angle;
+		return Vector2.Angle(Vector2.up, getMoonDirection().normalized);
 	}
 
 	public void UpdateStateAttack(){

@@ -93,8 +93,7 @@ public class Harpoon : MonoBehaviour {
 		if(rig.velocity.sqrMagnitude > 0) {
 			float rotationZ = Mathf.Atan2(rig.velocity.y, rig.velocity.x) * 180 / Mathf.PI;
 			// The -90 maps local +Y onto the velocity direction.
-			Quaternion rot = Quaternion.AngleAxis(rotationZ - 90, Vector3.forward);
-			transform.rotation = rot;
+			transform.rotation = Quaternion.AngleAxis(rotationZ - 90, Vector3.forward);
 		}
 		
 		if(Anchor != null) {

@@ -184,14 +184,12 @@ public class Moon : MonoBehaviour {
 	
 	//Returns number of pirate penalties
 	public int PenaltyCount() {
-		var children = transform.GetComponentsInChildren<Harpoon>();
-		return children.Length;
+		return transform.GetComponentsInChildren<Harpoon>().Length;
 	}
 	
 	//Returns number of hooks left
 	public int HookCount() {
-		var children = transform.GetComponentsInChildren<Harpoon>();
-		return 7 - children.Length;
+		return 7 - transform.GetComponentsInChildren<Harpoon>().Length;
 	}
 	
 	

@@ -24,8 +24,7 @@ public class Pirate : MonoBehaviour {
 		GetComponent<Rigidbody2D>().velocity = Random.onUnitSphere * 10;
 		GetComponent<BoxCollider2D>().isTrigger = false;
 		Pickupable = false;
-		IEnumerator handle = Revive();
-		StartCoroutine(handle);
+		StartCoroutine(Revive());
 	}
 	public void GoKinematic(){
 		GetComponent<Rigidbody2D>().isKinematic = true;
