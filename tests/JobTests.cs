@@ -38,8 +38,7 @@ public class JobTests : Game {
 		Run("axis R_XAxis_1 0", "mouse 640 505", "ui MuteButton", "wait 2");
 		Assert.Null(Find<Harpoon>());
 		Assert.Contains("cursor shown TargetCrosshair", Shown);
-		Run("click");
-		Assert.True(Until(60, () => Find<BoatControl>().isMoonHarpooned()));
+		HarpoonTheMoon();
 		Run("click 1", "wait 1");
 		Assert.Null(Find<Harpoon>());
 	}
