@@ -136,9 +136,10 @@ namespace UnityEngine {
 		//The nearest box hit on the mask's layers; no collider and distance 0 for none
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) {
 			RaycastHit2D hit = new RaycastHit2D();
+			Vector2 dir = direction.normalized;
 			foreach(Collider2D c in Object.FindObjectsOfType<Collider2D>()) {
 				if((layerMask & 1 << c.gameObject.layer) == 0) continue;
-				float t = c.Cast(origin, direction.normalized);
+				float t = c.Cast(origin, dir);
 				if(t >= 0 && t <= distance && (hit.collider == null || t < hit.distance)) hit = new RaycastHit2D { collider = c, distance = t };
 			}
 			return hit;
